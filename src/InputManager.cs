@@ -72,9 +72,7 @@ public class InputManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Tap was subscribed on canceled, so this removal of performed leaves that handler
-        // attached before Dispose.
-        _inputActions.Player.Tap.performed -= OnTap;
+        _inputActions.Player.Tap.canceled -= OnTap;
         _inputActions.Player.Pos.performed -= ReadPosition;
         _inputActions.Player.Pos.canceled -= ReadPosition;
         _inputActions.Dispose();
