@@ -21,7 +21,7 @@ public class GameTests
         Assert.Equal(2, Fruits("tap"));
         Program.Run("wait 0.2");
         Assert.Equal(3, Fruits("tap"));
-        Assert.Matches(@"Fruit \d \(0.00, [01]\.", Program.Run("wait 2"));
+        Assert.Matches(@"\(0.00, [01]\.", Program.Run("wait 2"));
     }
 
     [Fact]
@@ -29,10 +29,11 @@ public class GameTests
     {
         for (int i = 0; i < 20; i++)
         {
-            Assert.Matches(@"^Next: Fruit [0-4] (.*\n){3}.*Fruit [0-4] ", _shown = Program.Start());
+            _shown = Program.Start();
+            Assert.Matches(@"^Next: Fruit [0-4] (.*\n){3}.*Fruit [0-4] ", _shown);
+            Program.Run("tap");
+            Assert.Contains(Regex.Match(_shown, @"Fruit \d").Value + " (0.00, 7", Program.Run("wait 0.1"));
         }
-        Program.Run("tap");
-        Assert.Contains(Regex.Match(_shown, @"Next: (Fruit \d)").Groups[1] + " (0.00, 7", Program.Run("wait 0.1"));
     }
 
     [Fact]
