@@ -314,11 +314,12 @@ public static class Host
             .Where(c => c != null && c.GetComponent<Rigidbody2D>()?.simulated != false).ToList();
         foreach (Collider2D body in colliders.Where(c => c.GetComponent<Rigidbody2D>() != null))
         {
-            Vector3 below = body.transform.position + new Vector3(0, -Fall);
+            Vector3 position = body.transform.position;
+            Vector3 below = position + new Vector3(0, -Fall);
             bool blocked = false;
             foreach (Collider2D other in colliders.Where(c => c != body))
             {
-                float gap = Gap(body.transform.position, body, other);
+                float gap = Gap(position, body, other);
                 if (other.isTrigger && gap < 0)
                 {
                     body.gameObject.Send("OnTriggerStay2D", other);
