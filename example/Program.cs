@@ -38,11 +38,11 @@ public static class Program
             Properties.FruitObjects[size] = fruit;
             Host.Objects.Remove(fruit);
         }
+        SceneManager.Builder = BuildScene;
     }
 
     public static string Start()
     {
-        SceneManager.Builder = BuildScene;
         SceneManager.LoadScene(0);
         Host.Frame();
         return Show();
