@@ -35,7 +35,7 @@ public class FruitController : MonoBehaviour
         transform.parent = null;
         // Dropping a fruit scores as much as creating one of that size.
         FruitManager.instance.UpdateScore(Size);
-        // Game-over checks start only after OutTimer, so a freshly dropped or merged fruit passing
+        // Out line checks start only after OutTimer, so a freshly dropped or merged fruit passing
         // the line does not end the game.
         StartCoroutine(WaitForOut());
     }
@@ -70,7 +70,7 @@ public class FruitController : MonoBehaviour
         {
             FruitManager.instance.GameOver();
         }
-        if (_isCheckingOut && collision.CompareTag("InstantOut"))
+        if (collision.CompareTag("InstantOut"))
         {
             FruitManager.instance.GameOver();
         }
