@@ -51,24 +51,24 @@ public static class Program
     public static string Run(string command)
     {
         string[] words = command.Split(' ');
-        float pos = words[0] == "left" ? -1 : words[0] == "right" ? 1 : 0;
+        float step = words[0] == "left" ? -1 : words[0] == "right" ? 1 : 0;
         float seconds;
         if (command == "tap")
         {
             InputAction.Send("Tap", 1);
             InputAction.Send("Tap", 0);
         }
-        else if (words.Length == 2 && float.TryParse(words[1], out seconds) && (pos != 0 || words[0] == "wait"))
+        else if (words.Length == 2 && float.TryParse(words[1], out seconds) && (step != 0 || words[0] == "wait"))
         {
-            if (pos != 0)
+            if (step != 0)
             {
-                InputAction.Send("Pos", pos);
+                InputAction.Send("Pos", step);
             }
             for (int i = 0; i < Math.Round(seconds / 0.02f); i++)
             {
                 Host.Frame();
             }
-            if (pos != 0)
+            if (step != 0)
             {
                 InputAction.Send("Pos", 0);
             }

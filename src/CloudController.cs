@@ -34,12 +34,11 @@ public class CloudController : MonoBehaviour
         }
     }
 
-    public void MoveCloud(float pos)
+    public void MoveCloud(float step)
     {
         Vector3 newPos = transform.position;
-        // The input value is a step, not a position; each call moves by pos times speed and stays
-        // inside the min and max bounds.
-        newPos.x = Mathf.Clamp(newPos.x + pos * _cloudSpeed, _minCloudPos, _maxCloudPos);
+        // Each call moves by step times speed and stays inside the min and max bounds.
+        newPos.x = Mathf.Clamp(newPos.x + step * _cloudSpeed, _minCloudPos, _maxCloudPos);
         transform.position = newPos;
     }
 

@@ -47,16 +47,16 @@ public class InputManager : MonoBehaviour
         {
             // The value is read once when the press is performed and then resent every 0.02
             // seconds until cancel, so the cloud keeps moving while the input is held.
-            float pos = callback.ReadValue<float>();
-            _coroutine = StartCoroutine(PassPosition(pos));
+            float step = callback.ReadValue<float>();
+            _coroutine = StartCoroutine(PassPosition(step));
         }
     }
 
-    IEnumerator PassPosition(float pos)
+    IEnumerator PassPosition(float step)
     {
         while (true)
         {
-            _readPosition.Invoke(pos);
+            _readPosition.Invoke(step);
             yield return new WaitForSeconds(0.02f);
         }
     }
