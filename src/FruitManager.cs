@@ -34,11 +34,11 @@ public class FruitManager : MonoBehaviour
         ResetValues();
     }
 
-    public void UpdateScore(int score)
+    public void UpdateScore(int size)
     {
         // Sizes are zero-based, so size 0 earns 1 times the multiplier; for example size 2 with
         // multiplier 10 adds 30.
-        _score += (score + 1) * _scoreMultiplier;
+        _score += (size + 1) * _scoreMultiplier;
         _textMeshProUGUI.text = "Score : " + _score.ToString().PadLeft(5, '0');
     }
 
