@@ -31,7 +31,7 @@ public class FruitController : MonoBehaviour
         GetComponent<Rigidbody2D>().simulated = true;
         // A tiny random sideways nudge keeps two fruits dropped at the same x from stacking
         // perfectly balanced.
-        transform.position += Vector3.right * UnityEngine.Random.Range(0f, 0.001f);
+        transform.position += Vector3.right * Random.Range(0f, 0.001f);
         transform.parent = null;
         // Dropping a fruit scores as much as creating one of that size.
         FruitManager.instance.UpdateScore(Size);
